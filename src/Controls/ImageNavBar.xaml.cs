@@ -248,6 +248,7 @@ namespace velvibex.Controls
                 bLeftEnabled = false;
                 bRightEnabled = false;
                 GlobalSettings.PresetNum = "1";
+                GlobalSettings.PresetId = 1;
 
                 LoadImages(iStart, iEnd);
                 RectSelect(Rect0);

@@ -13,7 +13,7 @@ namespace velvibex.Controls
     {
         #region "Properties"
         FolderBrowserDialog myFolder;
-        Settings mySet;
+        Functions.Settings mySet;
         ErrorHandling myErr;
         #endregion
         #region "CustomEvents"
@@ -147,7 +147,7 @@ namespace velvibex.Controls
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
             try
             {
-                mySet = new Settings();
+                mySet = new Functions.Settings();
                 mySet.GetSettings();
                 chkCustom.IsChecked = GlobalSettings.CustomEdition;
                 chkSteam.IsChecked = GlobalSettings.SteamEdition;
@@ -176,7 +176,7 @@ namespace velvibex.Controls
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
             try
             {
-                mySet = new Settings();
+                mySet = new Functions.Settings();
                 mySet.SetSettings();
             }
             catch (Exception ex)

@@ -11,7 +11,7 @@ namespace velvibex.Controls
     public partial class ThankYou : UserControl
     {
         #region "Properties"
-        Settings mySet;
+        Functions.Settings mySet;
         ErrorHandling myErr;
         #endregion
         #region "CustomEvents"
@@ -63,7 +63,7 @@ namespace velvibex.Controls
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
             try
             {
-                mySet = new Settings();
+                mySet = new Functions.Settings();
                 mySet.SetInitialSetup();
             }
             catch (Exception ex)

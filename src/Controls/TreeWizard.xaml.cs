@@ -12,7 +12,7 @@ namespace velvibex.Controls
     /// </summary>
     public partial class TreeWizard : UserControl
     {
-        private Settings mySet;
+        private Functions.Settings mySet;
         private ErrorHandling myErr;
 
         private bool bRender = false;
@@ -167,7 +167,7 @@ namespace velvibex.Controls
 
             try
             {
-                mySet = new Settings();
+                mySet = new Functions.Settings();
                 mySet.GetSettings();
 
                 switch(GlobalSettings.ColorTone)
@@ -219,7 +219,7 @@ namespace velvibex.Controls
 
             try
             {
-                mySet = new Settings();
+                mySet = new Functions.Settings();
                 mySet.SetSettings();
             }
             catch(Exception ex)

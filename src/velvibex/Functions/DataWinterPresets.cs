@@ -22,7 +22,7 @@ namespace velvibex.Data
 
             try
             {
-                using (var db = new LiteDatabase(GetFolder() + @"\rexlandscapes.db"))
+                using (var db = new LiteDatabase(GetFolder() + @"\velvibex.db"))
                 {
                     var myCol = db.GetCollection<_Presets>("winterpresets");
 

@@ -23,6 +23,7 @@ namespace velvibex.Controls
         public NavBar()
         {
             InitializeComponent();
+            SetButtons();
         }
 
         private void cmdSpring_MouseDown(object sender, MouseButtonEventArgs e)

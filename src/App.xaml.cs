@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace velvibex
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace velvibex.Models
+{
+    public class _DemoVersion
+    {
+        public string Demo { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace velvibex.Models
+{
+    public class _Stores
+    {
+        public string Store { get; set; }
+    }
+}
