@@ -367,7 +367,7 @@ namespace velvibex.Controls
 
                     if (iRecCount > 5)
                     {
-                        bLeftEnabled = true;
+                        bLeftEnabled = false;
                         bRightEnabled = true;
                         PagerButtonImage(imgRight, fnSeason, "next", true);
                         PagerButtonImage(imgLeft, fnSeason, "back", false);
