@@ -1858,7 +1858,7 @@ namespace velvibex
 
             try
             {
-                string sWebUrl = "http://seasonservices.example/webapi/api/accuseason?prodkey=" + Functions.GlobalSettings.SerialKey + "&userid=" + Functions.GlobalSettings.ServerId;
+                string sWebUrl = "https://seasonservices.example/webapi/api/accuseason?prodkey=" + Uri.EscapeDataString(Functions.GlobalSettings.SerialKey ?? "") + "&userid=" + Uri.EscapeDataString(Functions.GlobalSettings.ServerId ?? "");
                 var results = await client.GetStringAsync(sWebUrl);
 
                 if (results != null)
@@ -1898,7 +1898,7 @@ namespace velvibex
                     sRefuse = "1";
                 }
 
-                string sWebUrl = "http://seasonservices.example/webapi/api/accuseason?prodkey=" + Functions.GlobalSettings.SerialKey + "&userid=" + Functions.GlobalSettings.ServerId + "&contentid=" + Functions.GlobalSettings.ContentId + "&refuseinstall=" + sRefuse + "&installed=" + sInstall;
+                string sWebUrl = "https://seasonservices.example/webapi/api/accuseason?prodkey=" + Uri.EscapeDataString(Functions.GlobalSettings.SerialKey ?? "") + "&userid=" + Uri.EscapeDataString(Functions.GlobalSettings.ServerId ?? "") + "&contentid=" + Functions.GlobalSettings.ContentId + "&refuseinstall=" + sRefuse + "&installed=" + sInstall;
                 var results = await client.GetStringAsync(sWebUrl);
 
 
@@ -1924,7 +1924,7 @@ namespace velvibex
 
             try
             {
-                string sWebUrl = "http://seasonservices.example/webapi/api/accuseason?prodkey=" + Functions.GlobalSettings.SerialKey + "&userid=" + Functions.GlobalSettings.ServerId + "&contentid=" + Functions.GlobalSettings.ContentId;
+                string sWebUrl = "https://seasonservices.example/webapi/api/accuseason?prodkey=" + Uri.EscapeDataString(Functions.GlobalSettings.SerialKey ?? "") + "&userid=" + Uri.EscapeDataString(Functions.GlobalSettings.ServerId ?? "") + "&contentid=" + Functions.GlobalSettings.ContentId;
                 var results = await client.GetStringAsync(sWebUrl);
 
                 if (results != null)

@@ -282,8 +282,8 @@ namespace velvibex.Controls
 
             try
             {
-                string sWebUrl = "http://contentservices.example/webapi/api/accuseason?prodkey=" +
-                Functions.GlobalSettings.SerialKey + "&userid=" + Functions.GlobalSettings.ServerId +
+                string sWebUrl = "https://contentservices.example/webapi/api/accuseason?prodkey=" +
+                Uri.EscapeDataString(Functions.GlobalSettings.SerialKey ?? "") + "&userid=" + Uri.EscapeDataString(Functions.GlobalSettings.ServerId ?? "") +
                 "&start=" + _Counter.ToString() + "&end=" + _Counter.ToString();
 
                 string results = await client.GetStringAsync(sWebUrl);
