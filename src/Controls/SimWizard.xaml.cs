@@ -72,15 +72,20 @@ namespace velvibex.Controls
         {
             if (chkCustom.IsChecked == true)
             {
-                SetOptions(false, false, true);
                 myFolder = new FolderBrowserDialog();
                 myFolder.ShowNewFolderButton = false;
                 DialogResult eDiag = myFolder.ShowDialog();
                 if (eDiag == DialogResult.OK)
                 {
+                    SetOptions(false, false, true);
                     lblCustomFolder.Text = myFolder.SelectedPath;
                     GlobalSettings.SimFolder = myFolder.SelectedPath;
                 }
+                else
+                {
+                    chkCustom.IsChecked = false;
+                }
+                myFolder.Dispose();
             }
             else
             {

@@ -67,17 +67,21 @@ namespace velvibex.Controls
         {
             if (chkCustom.IsChecked == true && lblCustomFolder.Text == "")
             {
-                SetOptions(false, false, true);
-
                 this.myFolder = new System.Windows.Forms.FolderBrowserDialog();
                 this.myFolder.ShowNewFolderButton = false;
                 Forms.DialogResult result = this.myFolder.ShowDialog();
 
                 if (result == System.Windows.Forms.DialogResult.OK)
                 {
+                    SetOptions(false, false, true);
                     lblCustomFolder.Text = this.myFolder.SelectedPath;
                     GlobalSettings.SimFolder = this.myFolder.SelectedPath;                       
                 }
+                else
+                {
+                    chkCustom.IsChecked = false;
+                }
+                this.myFolder.Dispose();
             }
             else
             {
