@@ -88,7 +88,9 @@ namespace velvibex.Controls
             if (bValid == true)
             {
                 _UserProfile myuser = new _UserProfile();
+                cmdRegister.IsEnabled = false;
                 myuser = await RegisterUser();
+                cmdRegister.IsEnabled = true;
 
                 if (myuser != null)
                 {
@@ -174,6 +176,7 @@ namespace velvibex.Controls
                 {
                     cboStores.Items.Add(item.Store.ToString());
                 }
+                cmdRegister.IsEnabled = true;
             }
             else
             {
