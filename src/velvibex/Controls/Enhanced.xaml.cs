@@ -294,8 +294,10 @@ namespace velvibex.Controls
                 }
             }
 
-            catch
+            catch (Exception ex)
             {
+                Functions.ErrorHandling myErr = new Functions.ErrorHandling();
+                myErr.ErrorMessage("Enhanced.cs", "GetContentList()", ex.ToString());
                 contentdata = null;
             }
 

@@ -342,8 +342,10 @@ namespace velvibex.Controls
                         break;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                myErr = new ErrorHandling();
+                myErr.ErrorMessage("NavBar.xaml.cs", "SetButtons()", ex.ToString());
             }
         }
     }
