@@ -286,6 +286,9 @@ namespace velvibex.Controls
             Img2.Source = null;
             Img3.Source = null;
             Img4.Source = null;
+
+            iNum0 = iNum1 = iNum2 = iNum3 = iNum4 = 0;
+            sNum0 = sNum1 = sNum2 = sNum3 = sNum4 = null;
         }
 
         private void ButtonImage(Image imgButton, string sSeason, string sFolder, string sFile)
