@@ -76,6 +76,7 @@ namespace velvibex
             if (Process.GetProcessesByName(currentProcess.ProcessName, currentProcess.MachineName).Length > 1)
             {
                 Close();
+                return;
             }
 
             Functions.GlobalSettings.NavBar = "G";
